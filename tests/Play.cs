@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Runs the Player on a typed script with its own empty data folder and returns what it printed.</summary>
+    public static class Play
+    {
+        public static string Data;
+
+        public static void NewDataFolder()
+        {
+            Data = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("PLAYER_DATA", Data);
+        }
+
+        public static string Run(string script, float timeScale = 4f, bool expectErrors = false)
+        {
+            if (Data == null) NewDataFolder();
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            Engine.Errors.Clear();
+            try
+            {
+                Program.Run(new StringReader(script.Replace("; ", "\n") + "\nquit\n"), timeScale);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            if (!expectErrors) Assert.True(Engine.Errors.Count == 0, output.ToString());
+            return output.ToString();
+        }
+    }
+}
