@@ -330,26 +330,10 @@ public class ValorationPosturographyDAO
 	}
 
 	/// <summary>
-	/// The LoS reaction columns start at 29. In getAllByPatient, i reaches 29 at los0reaction, so
+	/// The LoS reaction columns start at 30. In getAllByPatient, i reaches 30 at los0reaction, so
 	/// these fixed indices must be kept in step with that read order.
 	/// </summary>
 	public List<float> getAllLoS0Reaction(){
-		List<float> losReactionList = new List<float>();
-		IDbCommand dbcmd = dbcon.CreateCommand();
-
-		string sqlComand = "SELECT * FROM ValorationPosturography ORDER BY id ASC";
-		dbcmd.CommandText = sqlComand;
-
-		IDataReader reader = dbcmd.ExecuteReader();
-
-		while (reader.Read ()) {
-			losReactionList.Add(reader.GetFloat (29));
-		}
-
-		return losReactionList;
-	}
-
-	public List<float> getAllLoS45Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -365,7 +349,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS90Reaction(){
+	public List<float> getAllLoS45Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -381,7 +365,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS135Reaction(){
+	public List<float> getAllLoS90Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -397,7 +381,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS180Reaction(){
+	public List<float> getAllLoS135Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -413,7 +397,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS225Reaction(){
+	public List<float> getAllLoS180Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -429,7 +413,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS270Reaction(){
+	public List<float> getAllLoS225Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -445,7 +429,7 @@ public class ValorationPosturographyDAO
 		return losReactionList;
 	}
 
-	public List<float> getAllLoS315Reaction(){
+	public List<float> getAllLoS270Reaction(){
 		List<float> losReactionList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -456,6 +440,22 @@ public class ValorationPosturographyDAO
 
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (36));
+		}
+
+		return losReactionList;
+	}
+
+	public List<float> getAllLoS315Reaction(){
+		List<float> losReactionList = new List<float>();
+		IDbCommand dbcmd = dbcon.CreateCommand();
+
+		string sqlComand = "SELECT * FROM ValorationPosturography ORDER BY id ASC";
+		dbcmd.CommandText = sqlComand;
+
+		IDataReader reader = dbcmd.ExecuteReader();
+
+		while (reader.Read ()) {
+			losReactionList.Add(reader.GetFloat (37));
 		}
 
 		return losReactionList;
@@ -474,7 +474,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (37));
+			losMaxList.Add(reader.GetFloat (38));
 		}
 
 		return losMaxList;
@@ -490,7 +490,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (38));
+			losMaxList.Add(reader.GetFloat (39));
 		}
 
 		return losMaxList;
@@ -506,7 +506,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (39));
+			losMaxList.Add(reader.GetFloat (40));
 		}
 
 		return losMaxList;
@@ -522,7 +522,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (40));
+			losMaxList.Add(reader.GetFloat (41));
 		}
 
 		return losMaxList;
@@ -538,7 +538,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (41));
+			losMaxList.Add(reader.GetFloat (42));
 		}
 
 		return losMaxList;
@@ -554,7 +554,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (42));
+			losMaxList.Add(reader.GetFloat (43));
 		}
 
 		return losMaxList;
@@ -570,7 +570,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (43));
+			losMaxList.Add(reader.GetFloat (44));
 		}
 
 		return losMaxList;
@@ -586,7 +586,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losMaxList.Add(reader.GetFloat (44));
+			losMaxList.Add(reader.GetFloat (45));
 		}
 
 		return losMaxList;
@@ -605,7 +605,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losControlList.Add(reader.GetFloat (45));
+			losControlList.Add(reader.GetFloat (46));
 		}
 
 		return losControlList;
@@ -621,7 +621,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losControlList.Add(reader.GetFloat (46));
+			losControlList.Add(reader.GetFloat (47));
 		}
 
 		return losControlList;
@@ -637,7 +637,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losControlList.Add(reader.GetFloat (47));
+			losControlList.Add(reader.GetFloat (48));
 		}
 
 		return losControlList;
@@ -653,7 +653,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losControlList.Add(reader.GetFloat (48));
+			losControlList.Add(reader.GetFloat (49));
 		}
 
 		return losControlList;
@@ -668,28 +668,12 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			losControlList.Add(reader.GetFloat (49));
-		}
-
-		return losControlList;
-	}
-	public List<float> getAllLoS225Control(){
-		List<float> losControlList = new List<float>();
-		IDbCommand dbcmd = dbcon.CreateCommand();
-
-		string sqlComand = "SELECT * FROM ValorationPosturography ORDER BY id ASC";
-		dbcmd.CommandText = sqlComand;
-
-		IDataReader reader = dbcmd.ExecuteReader();
-
-		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (50));
 		}
 
 		return losControlList;
 	}
-
-	public List<float> getAllLoS270Control(){
+	public List<float> getAllLoS225Control(){
 		List<float> losControlList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -705,7 +689,7 @@ public class ValorationPosturographyDAO
 		return losControlList;
 	}
 
-	public List<float> getAllLoS315Control(){
+	public List<float> getAllLoS270Control(){
 		List<float> losControlList = new List<float>();
 		IDbCommand dbcmd = dbcon.CreateCommand();
 
@@ -716,6 +700,22 @@ public class ValorationPosturographyDAO
 
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (52));
+		}
+
+		return losControlList;
+	}
+
+	public List<float> getAllLoS315Control(){
+		List<float> losControlList = new List<float>();
+		IDbCommand dbcmd = dbcon.CreateCommand();
+
+		string sqlComand = "SELECT * FROM ValorationPosturography ORDER BY id ASC";
+		dbcmd.CommandText = sqlComand;
+
+		IDataReader reader = dbcmd.ExecuteReader();
+
+		while (reader.Read ()) {
+			losControlList.Add(reader.GetFloat (53));
 		}
 
 		return losControlList;
@@ -735,7 +735,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsHorizontalSlow.Add(reader.GetFloat (53));
+			rwsHorizontalSlow.Add(reader.GetFloat (54));
 		}
 
 		return rwsHorizontalSlow;
@@ -751,7 +751,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsHorizontalMed.Add(reader.GetFloat (54));
+			rwsHorizontalMed.Add(reader.GetFloat (55));
 		}
 
 		return rwsHorizontalMed;
@@ -767,7 +767,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsHorizontalFast.Add(reader.GetFloat (55));
+			rwsHorizontalFast.Add(reader.GetFloat (56));
 		}
 
 		return rwsHorizontalFast;
@@ -783,7 +783,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsVerticalSlow.Add(reader.GetFloat (56));
+			rwsVerticalSlow.Add(reader.GetFloat (57));
 		}
 
 		return rwsVerticalSlow;
@@ -799,7 +799,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsVerticalMed.Add(reader.GetFloat (57));
+			rwsVerticalMed.Add(reader.GetFloat (58));
 		}
 
 		return rwsVerticalMed;
@@ -815,7 +815,7 @@ public class ValorationPosturographyDAO
 		IDataReader reader = dbcmd.ExecuteReader();
 
 		while (reader.Read ()) {
-			rwsVerticalFast.Add(reader.GetFloat (58));
+			rwsVerticalFast.Add(reader.GetFloat (59));
 		}
 
 		return rwsVerticalFast;
