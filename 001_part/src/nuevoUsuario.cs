@@ -226,11 +226,13 @@ public class nuevoUsuario : MonoBehaviour
 
     /// <summary>
     /// The selection is reset to index 0 so it cannot point past the end of a shorter day list.
+    /// The 'not chosen' entry stays first, so a day's index stays its number.
     /// </summary>
     public void clearDay()
     {
-
+        TMP_Dropdown.OptionData noDay = ddDia.options[0];
         ddDia.ClearOptions();
+        ddDia.options.Add(noDay);
         ddDia.value = 0;
 
     }

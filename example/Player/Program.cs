@@ -177,6 +177,7 @@ namespace Player
             {
                 string text = (b as TMP_Text)?.text ?? (b as Text)?.text ?? (b as TMP_InputField)?.text;
                 if (!string.IsNullOrEmpty(text)) Console.WriteLine(b.name + ": " + text);
+                if (b is Image) Console.WriteLine(b.name + ": [image]");
                 TMP_Dropdown dd = b as TMP_Dropdown;
                 if (dd != null)
                     Console.WriteLine(b.name + ": [" + dd.value + "] " + (dd.options.Count > 0 ? dd.options[dd.value].text : "")

@@ -84,7 +84,7 @@ namespace UnityEngine
             c.name = name;
             Engine.SetSerializedDefaults(c);
             components.Add(c);
-            Engine.Added(c);
+            if (!(c is Transform)) Engine.Added(c);
             return c;
         }
 
