@@ -178,6 +178,8 @@ namespace Player
                 string text = (b as TMP_Text)?.text ?? (b as Text)?.text ?? (b as TMP_InputField)?.text;
                 if (!string.IsNullOrEmpty(text)) Console.WriteLine(b.name + ": " + text);
                 if (b is Image) Console.WriteLine(b.name + ": [image]");
+                if (b is Toggle) Console.WriteLine(b.name + ": " + (((Toggle)b).isOn ? "on" : "off"));
+                if (b is Button && !((Button)b).interactable) Console.WriteLine(b.name + ": [disabled]");
                 TMP_Dropdown dd = b as TMP_Dropdown;
                 if (dd != null)
                     Console.WriteLine(b.name + ": [" + dd.value + "] " + (dd.options.Count > 0 ? dd.options[dd.value].text : "")
