@@ -58,7 +58,7 @@ namespace Player
             Stopwatch clock = Stopwatch.StartNew();
             double last = 0;
             float waitUntil = 0f;
-            int pause = Math.Max(1, (int)(16 / timeScale));
+            const int pause = 16;
             while (true)
             {
                 double now = clock.Elapsed.TotalSeconds;

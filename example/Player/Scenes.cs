@@ -22,6 +22,10 @@ namespace Player
             { "S3empezarJuego", ChooseTests },
             { "S4controladorValoracion", Assessment },
             { "S3estadisticasUsuario", Statistics },
+            { "PosturographyRomberg", Romberg },
+            { "PosturographyLoS", LimitsOfStability },
+            { "PosturographyRWS", RhythmicWeightShift },
+            { "_TestWiiBalanceBoard", BoardTest },
         };
 
         public static void Build(string name)
@@ -256,6 +260,81 @@ namespace Player
             GameObject report = Obj("pdfBuilder");
             report.AddComponent<pdfBuilder>();
             report.AddComponent<cargarInformesUsuarios>();
+        }
+
+        #endregion
+
+        #region Exercises
+
+        private static WBBManager Board(bool active = true)
+        {
+            GameObject board = Obj("WiiBalanceBoardManager", null, active);
+            return board.AddComponent<WBBManager>();
+        }
+
+        /// <summary>
+        /// The parts every exercise scene holds: the board, the tutorial with its notice and reset
+        /// button, and the notice and timer panels. The tutorial's end starts the exercise.
+        /// </summary>
+        private static T Exercise<T>(UnityAction<T> start) where T : MonoBehaviour, new()
+        {
+            Common();
+            PosturographyManager manager = Posturography();
+            Board();
+            GameObject canvas = Canvas();
+            PosturographyTutorial tutorial = Add<PosturographyTutorial>("Tutorial", canvas);
+            tutorial.Notifications = Add<TextMeshProUGUI>("TutorialNotifications", tutorial.gameObject).gameObject;
+            tutorial.ButtonReset = Add<TextMeshProUGUI>("ButtonReset", tutorial.gameObject);
+            Btn("ButtonResetBoard", tutorial.ResetWiiBB, tutorial.ButtonReset.gameObject);
+            T exercise = Add<T>(typeof(T).Name, canvas);
+            tutorial.FinishEvent.AddListener(() => start(exercise));
+            Set(exercise, "Tutorial", tutorial);
+            Set(exercise, "postuManager", manager);
+            Set(exercise, "Notifications", Add<TextMeshProUGUI>("Notifications", Obj("NotificationsPanel", canvas)).gameObject);
+            Set(exercise, "Timer", Add<TextMeshProUGUI>("Timer", Obj("TimerPanel", canvas)).gameObject);
+            GameObject apart = Obj("Exercise", canvas);
+            Set(exercise, "Exercise", apart);
+            if (exercise.GetType().GetField("Canvas", BindingFlags.Instance | BindingFlags.NonPublic) != null) Set(exercise, "Canvas", canvas);
+            Wire(exercise, field => apart);
+            return exercise;
+        }
+
+        private static void Romberg()
+        {
+            Exercise<PosturographyRomberg>(e => e.GameStart());
+        }
+
+        private static void LimitsOfStability()
+        {
+            PosturographyLoS exercise = Exercise<PosturographyLoS>(e => e.GameStart());
+            foreach (string hidden in new[] { "TargetPosition", "ArrowsBackToCenter" })
+                GameObject.Find(hidden).SetActive(false);
+        }
+
+        private static void RhythmicWeightShift()
+        {
+            Exercise<PosturographyRWS>(e => e.GameStart());
+            GameObject arrows = GameObject.Find("ArrowsBackToCenter");
+            arrows.AddComponent<TurnOffArrows>().parent = arrows;
+            foreach (string hidden in new[] { "LeftPanel", "RightPanel", "TopPanel", "BottomPanel" })
+                GameObject.Find(hidden).SetActive(false);
+        }
+
+        /// <summary>
+        /// The board test: its script launches the board itself, so the manager's object starts
+        /// inactive; WBBViewer moves a second CoP marker.
+        /// </summary>
+        private static void BoardTest()
+        {
+            Common();
+            WBBManager board = Board();
+            GameObject canvas = Canvas();
+            _TestWiiBalanceBoard test = Add<_TestWiiBalanceBoard>("_TestWiiBalanceBoard", canvas);
+            test.wbbManager = board;
+            Wire(test);
+            WBBViewer viewer = Add<WBBViewer>("WBBViewer", canvas);
+            viewer.wbbManager = board;
+            Wire(viewer);
         }
 
         #endregion
