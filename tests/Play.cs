@@ -17,6 +17,18 @@ namespace Tests
             Environment.SetEnvironmentVariable("PLAYER_DATA", Data);
         }
 
+        /// <summary>A new data folder holding these active patients.</summary>
+        public static void AddPatients(params string[] names)
+        {
+            NewDataFolder();
+            Directory.CreateDirectory(Data);
+            Application.persistentDataPath = Data;
+            System.Data.IDbConnection db = dbconnection.openConection();
+            foreach (string name in names)
+                new PatientDAO(db).addPatient(new Patient(name, "05/03/1980", 1, "", 170, 70, "", true));
+            db.Close();
+        }
+
         public static string Run(string script, float timeScale = 4f, bool expectErrors = false)
         {
             if (Data == null) NewDataFolder();

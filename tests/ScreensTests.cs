@@ -14,17 +14,6 @@ namespace Tests
             return output.Split(new[] { "> show" }, StringSplitOptions.None).Skip(1).ToArray();
         }
 
-        private static void AddPatients(params string[] names)
-        {
-            Play.NewDataFolder();
-            System.IO.Directory.CreateDirectory(Play.Data);
-            Application.persistentDataPath = Play.Data;
-            IDbConnection db = dbconnection.openConection();
-            foreach (string name in names)
-                new PatientDAO(db).addPatient(new Patient(name, "05/03/1980", 1, "", 170, 70, "", true));
-            db.Close();
-        }
-
         private static int[] Sessions()
         {
             IDbConnection db = dbconnection.openConection();
@@ -51,7 +40,7 @@ namespace Tests
         [Fact]
         public void PatientIsChosenByPartOfTheName()
         {
-            AddPatients("Ana Garcia", "Juan Perez", "Mariana Lopez");
+            Play.AddPatients("Ana Garcia", "Juan Perez", "Mariana Lopez");
             string[] shows = Shows(Play.Run("scene S2buscarUsuario; show; type InputNombre ARIA; click ButtonSearch; show; "
                 + "pick DropPacientes 1; click ButtonChoose; wait 1; show"));
             Assert.Contains("DropPacientes: [0] Ana Garcia 05/03/1980 of 3", shows[0]);
@@ -63,7 +52,7 @@ namespace Tests
         [Fact]
         public void TestChoiceFollowsItsTogglesAndStartsASession()
         {
-            AddPatients("Ana Garcia");
+            Play.AddPatients("Ana Garcia");
             string output = Play.Run("scene S2buscarUsuario; click ButtonChoose; wait 1; show; "
                 + "click ToggleSelectAll; click ToggleSelectAll; click ButtonStart; show; click ButtonAcceptDialog; "
                 + "click ToggleRWS; show; click ToggleLoS; show; click ToggleRawData; show; "
@@ -84,7 +73,7 @@ namespace Tests
         [Fact]
         public void AssessmentScreenWithoutResultsSkipsBacksAndStops()
         {
-            AddPatients("Ana Garcia");
+            Play.AddPatients("Ana Garcia");
             string output = Play.Run("scene S2buscarUsuario; click ButtonChoose; wait 1; click ButtonStart; wait 1; show; "
                 + "click continueButton; click ButtonSkip; wait 1; show; click ButtonSkip; wait 1; show; "
                 + "click ButtonBack; wait 1; show; click ButtonSkip; wait 1; click ButtonSkip; wait 1; show; "

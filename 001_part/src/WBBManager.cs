@@ -127,12 +127,8 @@ public class WBBManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A second launch first ends the reader and the listener it started before.
-    /// </summary>
     public void Launch()
     {
-        if (p != null) Destroy();
         p = new Process();
         openWii();
         udpWiiBalance = new UdpServer(listeningPort, 0);

@@ -26,6 +26,7 @@ namespace Player
             { "PosturographyLoS", LimitsOfStability },
             { "PosturographyRWS", RhythmicWeightShift },
             { "_TestWiiBalanceBoard", BoardTest },
+            { "WBBTutorial", BoardTutorial },
         };
 
         public static void Build(string name)
@@ -268,8 +269,7 @@ namespace Player
 
         private static WBBManager Board(bool active = true)
         {
-            GameObject board = Obj("WiiBalanceBoardManager", null, active);
-            return board.AddComponent<WBBManager>();
+            return Obj("WiiBalanceBoardManager", null, active).AddComponent<WBBManager>();
         }
 
         /// <summary>
@@ -321,13 +321,13 @@ namespace Player
         }
 
         /// <summary>
-        /// The board test: its script launches the board itself, so the manager's object starts
-        /// inactive; WBBViewer moves a second CoP marker.
+        /// The board test: its script launches the board itself, so the manager's object is
+        /// inactive and its Awake does not; WBBViewer moves a second CoP marker.
         /// </summary>
         private static void BoardTest()
         {
             Common();
-            WBBManager board = Board();
+            WBBManager board = Board(false);
             GameObject canvas = Canvas();
             _TestWiiBalanceBoard test = Add<_TestWiiBalanceBoard>("_TestWiiBalanceBoard", canvas);
             test.wbbManager = board;
@@ -335,6 +335,19 @@ namespace Player
             WBBViewer viewer = Add<WBBViewer>("WBBViewer", canvas);
             viewer.wbbManager = board;
             Wire(viewer);
+        }
+
+        /// <summary>
+        /// The board tutorial, started with a 3 s countdown; its end is printed.
+        /// </summary>
+        private static void BoardTutorial()
+        {
+            Common();
+            WBBManager board = Board();
+            WBBTutorial tutorial = Add<WBBTutorial>("WBBTutorial", Canvas());
+            tutorial.Notifications = Add<TextMeshProUGUI>("Notifications", tutorial.gameObject).gameObject;
+            tutorial.FinishEvent.AddListener(() => Debug.Log("WBBTutorial finished"));
+            tutorial.Initialize(board, 3f, "");
         }
 
         #endregion
