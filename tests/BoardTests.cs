@@ -17,17 +17,12 @@ namespace Tests
             return path;
         }
 
-        private static string[] Shows(string output)
-        {
-            return output.Split(new[] { "> show" }, StringSplitOptions.None).Skip(1).ToArray();
-        }
-
         [Fact]
         public void ResetButtonRestartsTheReader()
         {
             Play.AddPatients("Ana Garcia");
             Samples(true);
-            string[] shows = Shows(Play.Run(ExerciseTests.Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 1; click ButtonResetBoard; show; wait 6; show", 1f));
+            string[] shows = Play.Shows(Play.Run(ExerciseTests.Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 1; click ButtonResetBoard; show; wait 6; show", 1f));
             Assert.Contains("TutorialNotifications: Reconnecting, step off the board", shows[0]);
             // closeWii logs the reader it ends, 5 s after the click.
             Assert.Contains("System.Diagnostics.Process", shows[0]);
@@ -41,7 +36,7 @@ namespace Tests
             string samples = Samples(false);
             Thread on = new Thread(() => { Thread.Sleep(2500); File.WriteAllText(samples, "70 1 1\n"); });
             on.Start();
-            string[] shows = Shows(Play.Run("scene WBBTutorial; wait 1; show; wait 3; show; wait 12; show", 1f));
+            string[] shows = Play.Shows(Play.Run("scene WBBTutorial; wait 1; show; wait 3; show; wait 12; show", 1f));
             on.Join();
             Assert.Contains("Notifications: Wii Balance Board disconnected", shows[0]);
             Assert.Contains("Notifications: Don't get on the Wii Balance Board", shows[1]);
@@ -56,7 +51,7 @@ namespace Tests
         {
             Play.NewDataFolder();
             Samples(true);
-            string[] shows = Shows(Play.Run("scene _TestWiiBalanceBoard; wait 2; show", 1f));
+            string[] shows = Play.Shows(Play.Run("scene _TestWiiBalanceBoard; wait 2; show", 1f));
             Assert.Contains("x_value: 4.5\ny_value: -3\nx_norm: .2\ny_norm: -.3", shows[0]);
         }
     }

@@ -25,28 +25,6 @@ namespace Tests
 
         public const string Begin = "scene S2buscarUsuario; click ButtonChoose; wait 1; ";
 
-        private static string[] Shows(string output)
-        {
-            return output.Split(new[] { "> show" }, StringSplitOptions.None).Skip(1).ToArray();
-        }
-
-        private static List<object[]> Query(string sql)
-        {
-            IDbConnection db = dbconnection.openConection();
-            IDbCommand cmd = db.CreateCommand();
-            cmd.CommandText = sql;
-            IDataReader reader = cmd.ExecuteReader();
-            List<object[]> rows = new List<object[]>();
-            while (reader.Read())
-            {
-                object[] row = new object[reader.FieldCount];
-                reader.GetValues(row);
-                rows.Add(row);
-            }
-            db.Close();
-            return rows;
-        }
-
         [Fact]
         public void RombergVersionsAreRunAcceptedAndRejected()
         {
@@ -59,7 +37,7 @@ namespace Tests
                 + "click buttonCerradosG; wait 60; show; click ButtonRejectRomberg; show; "
                 + "click buttonAbiertos; wait 60; click ButtonAcceptRomberg; click buttonAbiertos; wait 60; click ButtonAcceptRomberg; show; "
                 + "click continueButton; wait 1; show", 20f);
-            string[] shows = Shows(output);
+            string[] shows = Play.Shows(output);
             Assert.Contains("rombergValoration: Eyes open, firm surface\nrombergAnteposterior: 8.0\nrombergMediolateral: 8.0", shows[0]);
             Assert.Contains("TextWarningLess3: Fewer than 3 repetitions", shows[1]);
             Assert.Contains("rombergValoration: Eyes closed, firm surface", shows[2]);
@@ -69,11 +47,11 @@ namespace Tests
             Assert.Contains("Romberg01Rep: 3\nRomberg02Rep: 0\nRomberg03Rep: 0\nRomberg04Rep: 0\nRomberg01Anteposterior: 8.0", shows[6]);
             Assert.Contains("TextLoS: Limits of stability", shows[7]);
 
-            List<object[]> registers = Query("SELECT exercise, romberg01reps, romberg01antepos, romberg02reps, rawData FROM ValorationPosturography ORDER BY id");
+            List<object[]> registers = Play.Query("SELECT exercise, romberg01reps, romberg01antepos, romberg02reps, rawData FROM ValorationPosturography ORDER BY id");
             Assert.Equal(new long[] { 1, 2, 3 }, registers.Select(r => Convert.ToInt64(r[1])));
             Assert.All(registers, r => Assert.Equal((0L, 8.0, 0L), (Convert.ToInt64(r[0]), Math.Round(Convert.ToDouble(r[2]), 1), Convert.ToInt64(r[3]))));
             Assert.All(registers, r => Assert.True(((string)r[4]).StartsWith("TimeStamp;X;Y\n") && ((string)r[4]).Split('\n').Length > 10));
-            Assert.Equal(new long[] { 1, 0, 0 }, Query("SELECT rombergFinished, LOSFinished, RWSFinished FROM Session").Single().Select(Convert.ToInt64));
+            Assert.Equal(new long[] { 1, 0, 0 }, Play.Query("SELECT rombergFinished, LOSFinished, RWSFinished FROM Session").Single().Select(Convert.ToInt64));
         }
 
         [Fact]
@@ -86,11 +64,11 @@ namespace Tests
             quiet.Start();
             output = Play.Run(Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 45; show; key any; wait 1; show", 10f);
             quiet.Join();
-            string[] shows = Shows(output);
+            string[] shows = Play.Shows(output);
             Assert.Contains("Notifications: The board lost the patient. Press any key to go back.", shows[0]);
             Assert.Contains("TextRomberg01: Eyes open, firm surface", shows[1]);
             Assert.DoesNotContain("rombergValoration", shows[1]);
-            Assert.Empty(Query("SELECT id FROM ValorationPosturography"));
+            Assert.Empty(Play.Query("SELECT id FROM ValorationPosturography"));
         }
 
         [Fact]
@@ -101,7 +79,7 @@ namespace Tests
             string output = Play.Run(Begin + "click ToggleRomberg; click ButtonStart; wait 1; "
                 + "click lanzarLos; wait 100; show; click ButtonAcceptLoS; show; click continueButton; wait 1; "
                 + "click lanzarRWS; wait 100; show; click ButtonAcceptRWS; show; click continueButton; wait 1", 10f);
-            string[] shows = Shows(output);
+            string[] shows = Play.Shows(output);
             foreach (int angle in new[] { 0, 45, 90, 135, 180, 225, 270, 315 })
             {
                 Assert.Matches("LoS" + angle + "MaxDistance: (7.[89]|8.0)\n", shows[0]);
@@ -118,12 +96,12 @@ namespace Tests
 
             Assert.Contains("RWSRepetitions: 1", shows[3]);
             Assert.Matches(@"Chart GraphicRWS \[Mediolateral axis\]: Low=\d+\.\d Medium=\d+\.\d Fast=\d+\.\d", output);
-            List<object[]> registers = Query("SELECT exercise, los0max, los90control, rwslatslow, rwslatmed, rwslatfast, rwsvertslow, rwsvertmed, rwsvertfast FROM ValorationPosturography ORDER BY id");
+            List<object[]> registers = Play.Query("SELECT exercise, los0max, los90control, rwslatslow, rwslatmed, rwslatfast, rwsvertslow, rwsvertmed, rwsvertfast FROM ValorationPosturography ORDER BY id");
             Assert.Equal(new long[] { 1, 2 }, registers.Select(r => Convert.ToInt64(r[0])));
             Assert.InRange(Convert.ToDouble(registers[0][1]), 7.8, 8.0);
             Assert.InRange(Convert.ToDouble(registers[0][2]), 1, 100);
             for (int i = 3; i < 9; i++) Assert.InRange(Convert.ToDouble(registers[1][i]), 1, 99);
-            Assert.Equal(new long[] { 0, 1, 1 }, Query("SELECT rombergFinished, LOSFinished, RWSFinished FROM Session").Single().Select(Convert.ToInt64));
+            Assert.Equal(new long[] { 0, 1, 1 }, Play.Query("SELECT rombergFinished, LOSFinished, RWSFinished FROM Session").Single().Select(Convert.ToInt64));
             Assert.Equal("S3estadisticasUsuario", staticDataScript.currentGameScene);
         }
     }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -27,6 +29,30 @@ namespace Tests
             foreach (string name in names)
                 new PatientDAO(db).addPatient(new Patient(name, "05/03/1980", 1, "", 170, 70, "", true));
             db.Close();
+        }
+
+        /// <summary>What each show printed, up to the next show.</summary>
+        public static string[] Shows(string output)
+        {
+            return output.Split(new[] { "> show" }, StringSplitOptions.None).Skip(1).ToArray();
+        }
+
+        /// <summary>The rows a query gives on the program's database.</summary>
+        public static List<object[]> Query(string sql)
+        {
+            System.Data.IDbConnection db = dbconnection.openConection();
+            System.Data.IDbCommand cmd = db.CreateCommand();
+            cmd.CommandText = sql;
+            System.Data.IDataReader reader = cmd.ExecuteReader();
+            List<object[]> rows = new List<object[]>();
+            while (reader.Read())
+            {
+                object[] row = new object[reader.FieldCount];
+                reader.GetValues(row);
+                rows.Add(row);
+            }
+            db.Close();
+            return rows;
         }
 
         public static string Run(string script, float timeScale = 4f, bool expectErrors = false)

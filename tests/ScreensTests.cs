@@ -9,28 +9,16 @@ namespace Tests
     /// <summary>The screens from the start to the assessment, through the scenes the Player builds.</summary>
     public class ScreensTests
     {
-        private static string[] Shows(string output)
+        private static long[] Sessions()
         {
-            return output.Split(new[] { "> show" }, StringSplitOptions.None).Skip(1).ToArray();
-        }
-
-        private static int[] Sessions()
-        {
-            IDbConnection db = dbconnection.openConection();
-            IDbCommand cmd = db.CreateCommand();
-            cmd.CommandText = "SELECT patientid, idSession FROM Session";
-            IDataReader reader = cmd.ExecuteReader();
-            var rows = new System.Collections.Generic.List<int>();
-            while (reader.Read()) { rows.Add(reader.GetInt32(0)); rows.Add(reader.GetInt32(1)); }
-            db.Close();
-            return rows.ToArray();
+            return Play.Query("SELECT patientid, idSession FROM Session").SelectMany(r => r).Select(Convert.ToInt64).ToArray();
         }
 
         [Fact]
         public void StartScreenOpensAndClosesTheSupportDialogAndTheFaq()
         {
             Play.NewDataFolder();
-            string[] shows = Shows(Play.Run("click ButtonSupport; show; click ButtonCloseDialog; show; click ButtonFaq"));
+            string[] shows = Play.Shows(Play.Run("click ButtonSupport; show; click ButtonCloseDialog; show; click ButtonFaq"));
             Assert.Contains("TextSupportDialog: For support", shows[0]);
             Assert.DoesNotContain("TextSupportDialog", shows[1]);
             Assert.Contains("OpenURL: ", shows[1]);
@@ -41,7 +29,7 @@ namespace Tests
         public void PatientIsChosenByPartOfTheName()
         {
             Play.AddPatients("Ana Garcia", "Juan Perez", "Mariana Lopez");
-            string[] shows = Shows(Play.Run("scene S2buscarUsuario; show; type InputNombre ARIA; click ButtonSearch; show; "
+            string[] shows = Play.Shows(Play.Run("scene S2buscarUsuario; show; type InputNombre ARIA; click ButtonSearch; show; "
                 + "pick DropPacientes 1; click ButtonChoose; wait 1; show"));
             Assert.Contains("DropPacientes: [0] Ana Garcia 05/03/1980 of 3", shows[0]);
             Assert.Contains("DropPacientes: [0] Mariana Lopez 05/03/1980 of 1:", shows[1]);
@@ -57,7 +45,7 @@ namespace Tests
                 + "click ToggleSelectAll; click ToggleSelectAll; click ButtonStart; show; click ButtonAcceptDialog; "
                 + "click ToggleRWS; show; click ToggleLoS; show; click ToggleRawData; show; "
                 + "click ButtonHelpRWS; click ToggleLoS; click ButtonStart; wait 1; show");
-            string[] shows = Shows(output);
+            string[] shows = Play.Shows(output);
             Assert.Contains("ToggleRomberg: on\nToggleLoS: on\nToggleRWS: on", shows[0]);
             Assert.Contains("TextDialog: Select one valoration", shows[1]);
             Assert.Contains("ToggleLoS: on\nToggleRWS: on", shows[2]);
@@ -67,7 +55,7 @@ namespace Tests
             Assert.Contains("TextLoS: Limits of stability", shows[5]);
             Assert.Contains("Pantalla actual: PosturographyLoS", output);
             Assert.Equal(new[] { "PosturographyLoS", "S3estadisticasUsuario" }, staticDataScript.gameScenes);
-            Assert.Equal(new[] { 1, 1 }, Sessions());
+            Assert.Equal(new long[] { 1, 1 }, Sessions());
         }
 
         [Fact]
@@ -78,7 +66,7 @@ namespace Tests
                 + "click continueButton; click ButtonSkip; wait 1; show; click ButtonSkip; wait 1; show; "
                 + "click ButtonBack; wait 1; show; click ButtonSkip; wait 1; click ButtonSkip; wait 1; show; "
                 + "scene S2buscarUsuario; click ButtonChoose; wait 1; click ButtonStart; wait 1; click ButtonStop; wait 1; show");
-            string[] shows = Shows(output);
+            string[] shows = Play.Shows(output);
             Assert.Contains("TextRomberg01: Eyes open, firm surface", shows[0]);
             Assert.Contains("continueButton: [disabled]", shows[0]);
             Assert.Contains("continueButton is not interactable", output);
@@ -90,7 +78,7 @@ namespace Tests
             Assert.Contains("TextLoS: Limits of stability", shows[3]);
             Assert.Equal("", shows[4].Substring(0, shows[4].IndexOf("> scene")).Trim());
             Assert.Contains("TextTitle: Find patient", shows[5]);
-            Assert.Equal(new[] { 1, 1, 1, 2 }, Sessions());
+            Assert.Equal(new long[] { 1, 1, 1, 2 }, Sessions());
         }
     }
 }
