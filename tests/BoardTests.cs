@@ -22,7 +22,7 @@ namespace Tests
         {
             Play.AddPatients("Ana Garcia");
             Samples(true);
-            string[] shows = Play.Shows(Play.Run(ExerciseTests.Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 1; click ButtonResetBoard; show; wait 6; show", 1f));
+            string[] shows = Play.Shows(Play.Run(Play.Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 1; click ButtonResetBoard; show; wait 6; show", 1f));
             Assert.Contains("TutorialNotifications: Reconnecting, step off the board", shows[0]);
             // closeWii logs the reader it ends, 5 s after the click.
             Assert.Contains("System.Diagnostics.Process", shows[0]);

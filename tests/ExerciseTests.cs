@@ -23,14 +23,12 @@ namespace Tests
             return path;
         }
 
-        public const string Begin = "scene S2buscarUsuario; click ButtonChoose; wait 1; ";
-
         [Fact]
         public void RombergVersionsAreRunAcceptedAndRejected()
         {
             Play.AddPatients("Ana Garcia");
             Circle();
-            string output = Play.Run(Begin + "click ButtonStart; wait 1; "
+            string output = Play.Run(Play.Begin + "click ButtonStart; wait 1; "
                 + "click buttonAbiertos; wait 60; show; click ButtonAcceptRomberg; click continueButton; show; click ButtonWarningBack; "
                 + "click buttonCerrados; wait 60; show; click ButtonRejectRomberg; "
                 + "click buttonAbiertosG; wait 60; show; click ButtonRejectRomberg; "
@@ -62,7 +60,7 @@ namespace Tests
             string output = null;
             Thread quiet = new Thread(() => { Thread.Sleep(2500); File.Delete(samples); });
             quiet.Start();
-            output = Play.Run(Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 45; show; key any; wait 1; show", 10f);
+            output = Play.Run(Play.Begin + "click ButtonStart; wait 1; click buttonAbiertos; wait 45; show; key any; wait 1; show", 10f);
             quiet.Join();
             string[] shows = Play.Shows(output);
             Assert.Contains("Notifications: The board lost the patient. Press any key to go back.", shows[0]);
@@ -76,7 +74,7 @@ namespace Tests
         {
             Play.AddPatients("Ana Garcia");
             Circle();
-            string output = Play.Run(Begin + "click ToggleRomberg; click ButtonStart; wait 1; "
+            string output = Play.Run(Play.Begin + "click ToggleRomberg; click ButtonStart; wait 1; "
                 + "click lanzarLos; wait 100; show; click ButtonAcceptLoS; show; click continueButton; wait 1; "
                 + "click lanzarRWS; wait 100; show; click ButtonAcceptRWS; show; click continueButton; wait 1", 10f);
             string[] shows = Play.Shows(output);

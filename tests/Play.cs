@@ -13,6 +13,9 @@ namespace Tests
     {
         public static string Data;
 
+        /// <summary>Chooses the first patient and opens the test choice.</summary>
+        public const string Begin = "scene S2buscarUsuario; click ButtonChoose; wait 1; ";
+
         public static void NewDataFolder()
         {
             Data = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));

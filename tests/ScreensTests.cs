@@ -41,7 +41,7 @@ namespace Tests
         public void TestChoiceFollowsItsTogglesAndStartsASession()
         {
             Play.AddPatients("Ana Garcia");
-            string output = Play.Run("scene S2buscarUsuario; click ButtonChoose; wait 1; show; "
+            string output = Play.Run(Play.Begin + "show; "
                 + "click ToggleSelectAll; click ToggleSelectAll; click ButtonStart; show; click ButtonAcceptDialog; "
                 + "click ToggleRWS; show; click ToggleLoS; show; click ToggleRawData; show; "
                 + "click ButtonHelpRWS; click ToggleLoS; click ButtonStart; wait 1; show");
@@ -62,10 +62,10 @@ namespace Tests
         public void AssessmentScreenWithoutResultsSkipsBacksAndStops()
         {
             Play.AddPatients("Ana Garcia");
-            string output = Play.Run("scene S2buscarUsuario; click ButtonChoose; wait 1; click ButtonStart; wait 1; show; "
+            string output = Play.Run(Play.Begin + "click ButtonStart; wait 1; show; "
                 + "click continueButton; click ButtonSkip; wait 1; show; click ButtonSkip; wait 1; show; "
                 + "click ButtonBack; wait 1; show; click ButtonSkip; wait 1; click ButtonSkip; wait 1; show; "
-                + "scene S2buscarUsuario; click ButtonChoose; wait 1; click ButtonStart; wait 1; click ButtonStop; wait 1; show");
+                + Play.Begin + "click ButtonStart; wait 1; click ButtonStop; wait 1; show");
             string[] shows = Play.Shows(output);
             Assert.Contains("TextRomberg01: Eyes open, firm surface", shows[0]);
             Assert.Contains("continueButton: [disabled]", shows[0]);

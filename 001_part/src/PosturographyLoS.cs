@@ -174,14 +174,10 @@ public class PosturographyLoS : MonoBehaviour
                 break;
 
             case ExerciseStatus.RunningDirection:
-                if (!isWWBOk() && currentState != ExerciseStatus.Closing)
+                if (!TrackCoP())
                 {
-                    ShowNotification(errorText);
-                    currentState = ExerciseStatus.Error;
                     break;
                 }
-                SaveSample();
-                UpdateCoP();
 
                 _directionTime += Time.deltaTime;
                 exerciseCountdown -= Time.deltaTime;
@@ -233,14 +229,10 @@ public class PosturographyLoS : MonoBehaviour
                 break;
 
             case ExerciseStatus.BackToCenter:
-                if (!isWWBOk() && currentState != ExerciseStatus.Closing)
+                if (!TrackCoP())
                 {
-                    ShowNotification(errorText);
-                    currentState = ExerciseStatus.Error;
                     break;
                 }
-                SaveSample();
-                UpdateCoP();
 
                 exerciseCountdown -= Time.deltaTime;
                 if (exerciseCountdown <= 0)
@@ -338,16 +330,25 @@ public class PosturographyLoS : MonoBehaviour
     }
 
     /// <summary>
-    /// Logs a sample only when the CoP value changes.
+    /// On a board fault shows the error and returns false. Otherwise logs the sample, only when the
+    /// CoP value changes, and moves the CoP dot.
     /// </summary>
-    private void SaveSample()
+    private bool TrackCoP()
     {
+        if (!isWWBOk())
+        {
+            ShowNotification(errorText);
+            currentState = ExerciseStatus.Error;
+            return false;
+        }
         if (vectorAux != wbbManager.getCoP())
         {
             listVectorTimeStamp.Add(wbbManager.getTime());
             listVectorAux.Add(wbbManager.getCoP());
             vectorAux = wbbManager.getCoP();
         }
+        UpdateCoP();
+        return true;
     }
 
     private static float Dot(Vector2 a, Vector2 b)
