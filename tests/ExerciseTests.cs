@@ -53,6 +53,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AcceptedRombergIsWrittenAsACsvFileOnlyWithTheRawDataOption()
+        {
+            foreach (bool save in new[] { true, false })
+            {
+                Play.AddPatients("Ana Garcia");
+                Circle();
+                Play.Run(Play.Begin + "click ToggleRawData; " + (save ? "" : "click ToggleRawData; ")
+                    + "click ButtonStart; wait 1; click buttonAbiertos; wait 60; click ButtonAcceptRomberg", 20f);
+                string folder = Path.Combine(Play.Data, "C:/NRHB/Downloads/Posturography/wiiData");
+                string[] files = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.csv") : new string[0];
+                Assert.Equal(save ? 1 : 0, files.Length);
+                if (save) Assert.StartsWith("TimeStamp;X;Y\n", File.ReadAllText(files[0]));
+            }
+        }
+
+        [Fact]
         public void BoardGoingQuietMidRunShowsTheErrorAndAnyKeyGoesBack()
         {
             Play.AddPatients("Ana Garcia");

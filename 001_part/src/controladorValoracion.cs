@@ -616,6 +616,7 @@ public class controladorValoracion : MonoBehaviour
         // nothing committed.
         t.Commit();
         dbConnection.Close();
+        saveXyCSV(rawData, generalValorationId, "Romberg0" + tipoEjercicio);
         Debug.Log("Register Romberg Created");
 
     }
@@ -657,6 +658,7 @@ public class controladorValoracion : MonoBehaviour
 
         t.Commit();
         dbConnection.Close();
+        saveXyCSV(rawData, generalValorationId, "LoS");
         Debug.Log("Register Los Created");
 
     }
@@ -699,6 +701,7 @@ public class controladorValoracion : MonoBehaviour
 
         t.Commit();
         dbConnection.Close();
+        saveXyCSV(rawData, generalValorationId, "RWS");
         Debug.Log("Register Rws Created");
     }
 
@@ -717,12 +720,21 @@ public class controladorValoracion : MonoBehaviour
     }
     private String getPathXY()
     {
-        string parentXYPath = "C:/SELDELOR/Downloads/Posturography/wiiData";
+        string parentXYPath = "C:/NRHB/Downloads/Posturography/wiiData";
         if (!Directory.Exists(parentXYPath))
         {
             Directory.CreateDirectory(parentXYPath);
         }
         return parentXYPath;
+    }
+
+    // Si se ha pedido en S3empezarJuego, guarda el csv del registro en la carpeta de datos crudos
+    private void saveXyCSV(string rawData, int generalValorationId, string test)
+    {
+        if (staticDataScript.saveXandY)
+        {
+            File.WriteAllText(getPathXY() + "/" + currentPatient.id + "_" + staticDataScript.userSession + "_" + generalValorationId + "_" + test + ".csv", rawData);
+        }
     }
 
     #endregion Romberg
