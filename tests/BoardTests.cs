@@ -50,9 +50,15 @@ namespace Tests
         public void BoardTestSceneShowsTheCentreOfPressure()
         {
             Play.NewDataFolder();
-            Samples(true);
-            string[] shows = Play.Shows(Play.Run("scene _TestWiiBalanceBoard; wait 2; show", 1f));
+            string samples = Samples(true);
+            string[] shows = Play.Shows(Play.Run("scene _TestWiiBalanceBoard; wait 2; show; scene S1login; wait 1", 1f));
             Assert.Contains("x_value: 4.5\ny_value: -3\nx_norm: .2\ny_norm: -.3", shows[0]);
+            // The reader it launched, found by its program and this test's samples file, has ended.
+            Assert.DoesNotContain(Directory.GetDirectories("/proc"), d =>
+            {
+                try { return File.ReadAllText(d + "/cmdline").Contains("WiiBalanceScale.exe") && File.ReadAllText(d + "/environ").Contains(samples); }
+                catch (Exception) { return false; }
+            });
         }
     }
 }

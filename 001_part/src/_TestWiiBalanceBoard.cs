@@ -32,6 +32,17 @@ public class _TestWiiBalanceBoard : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The reader launched in Start ends with the scene: the manager's object is inactive here,
+    /// so its own OnDestroy does not run. The manager may be destroyed first with the scene, and
+    /// then compares equal to null, so the reference itself is checked.
+    /// </summary>
+    public void OnDestroy()
+    {
+        if ((object)wbbManager != null)
+            wbbManager.Destroy();
+    }
+
     public void Update()
     {
         if(wbbManager != null)
