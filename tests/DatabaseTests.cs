@@ -149,12 +149,11 @@ namespace Tests
             Assert.Equal(7, ages.getOneByAge(149).id);
             Assert.Equal((70, 150), (ages.getOne(7).min, ages.getOne(7).max));
             Assert.Null(ages.getOneByAge(150));
+            Assert.Null(ages.getOne(8));
 
-            // getOneByAge closes the connection when no range fits.
-            IDbConnection open = dbconnection.openConection();
-            ValorationPosturographyReferenceDAO references = new ValorationPosturographyReferenceDAO(open);
-            ValorationPosturographyReferenceDesvDAO deviations = new ValorationPosturographyReferenceDesvDAO(open);
-            ages = new AgeRangeDAO(open);
+            // The connection stays open when no range fits.
+            ValorationPosturographyReferenceDAO references = new ValorationPosturographyReferenceDAO(db);
+            ValorationPosturographyReferenceDesvDAO deviations = new ValorationPosturographyReferenceDesvDAO(db);
             ages.createTable();
             references.createTable();
             deviations.createTable();
@@ -173,7 +172,6 @@ namespace Tests
             ValorationPosturographyReferenceDesv deviation = deviations.getOneByRange(deviations.getAll()[0].agerange);
             Assert.Equal(deviation.los0reaction, deviations.getOneValueByRange(deviation.agerange, 14));
             Assert.Equal(0f, deviations.getOneValueByRange(deviation.agerange, 1));
-            open.Close();
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Data access for the MAgeRanges table; every command runs on the connection handed in, which this
-/// class does not open but may close.
+/// class neither opens nor closes.
 /// </summary>
 public class AgeRangeDAO {
 
@@ -46,7 +46,7 @@ public class AgeRangeDAO {
     }
 
     /// <summary>
-    /// Returns null when no band has this id; on that path the shared connection is closed.
+    /// Returns null when no band has this id.
     /// </summary>
     public AgeRange getOne(int id) {
         IDbCommand dbCmd = dbcon.CreateCommand();
@@ -59,16 +59,16 @@ public class AgeRangeDAO {
         newPar.Value = id;
         dbCmd.Parameters.Add(newPar);
 
-        IDataReader reader = dbCmd.ExecuteReader();
+        using (IDataReader reader = dbCmd.ExecuteReader()) {
 
-        //No results
-        if (!reader.Read()) {
-            dbcon.Close();
-            return null;
+            //No results
+            if (!reader.Read()) {
+                return null;
+            }
+
+            // Column 1 is min and column 2 is max, following the column order of CREATE TABLE.
+            return new AgeRange(id, reader.GetInt32(1), reader.GetInt32(2));
         }
-
-        // Column 1 is min and column 2 is max, following the column order of CREATE TABLE.
-        return new AgeRange(id, reader.GetInt32(1), reader.GetInt32(2));
     }
 
     public List<AgeRange> getAll() {
@@ -85,6 +85,7 @@ public class AgeRangeDAO {
             listAge.Add(age);
 
         }
+        reader.Close();
 
         return listAge;
     }
@@ -102,17 +103,15 @@ public class AgeRangeDAO {
         newPar.Value = age;
         dbCmd.Parameters.Add(newPar);
 
-        IDataReader reader = dbCmd.ExecuteReader();
+        using (IDataReader reader = dbCmd.ExecuteReader()) {
 
-        //No results
-        if (!reader.Read()) {
-            // The connection is closed only when nothing matches, so later calls on this DAO need
-            // it reopened.
-            dbcon.Close();
-            return null;
+            //No results
+            if (!reader.Read()) {
+                return null;
+            }
+
+            return new AgeRange(reader.GetInt32(0), reader.GetInt32(1), reader.GetInt32(2));
         }
-
-        return new AgeRange(reader.GetInt32(0), reader.GetInt32(1), reader.GetInt32(2));
     }
     
 
