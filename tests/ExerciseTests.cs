@@ -90,9 +90,24 @@ namespace Tests
         {
             Play.AddPatients("Ana Garcia");
             Circle();
+            // The limits handed to RWS, read while its scene plays: closing the assessment clears them.
+            float[] limits = null;
+            ManualResetEvent played = new ManualResetEvent(false);
+            Thread watch = new Thread(() =>
+            {
+                while (!played.WaitOne(10))
+                {
+                    PosturographyManager playing = PosturographyManager.Instance;
+                    if (Engine.ActiveScene == "PosturographyRWS" && playing != null)
+                        limits = new[] { playing.GetLoSHorizontalRight(), playing.GetLoSHorizontalLeft(), playing.GetLoSVerticalTop() };
+                }
+            });
+            watch.Start();
             string output = Play.Run(Play.Begin + "click ToggleRomberg; click ButtonStart; wait 1; "
                 + "click lanzarLos; wait 100; show; click ButtonAcceptLoS; show; click continueButton; wait 1; "
                 + "click lanzarRWS; wait 100; show; click ButtonAcceptRWS; show; click continueButton; wait 1", 10f);
+            played.Set();
+            watch.Join();
             string[] shows = Play.Shows(output);
             foreach (int angle in new[] { 0, 45, 90, 135, 180, 225, 270, 315 })
             {
@@ -103,10 +118,9 @@ namespace Tests
             Assert.Matches(@"Chart GraphicLOS \[LoS\]: 0=8.0 45=(7.9|8.0) 90=8.0", output);
 
             // The limits handed to RWS: the canvas excursion of the CoP, 8 of the board's 21.65 cm to the side.
-            PosturographyManager manager = PosturographyManager.Instance;
-            Assert.InRange(manager.GetLoSHorizontalRight(), 500f, 540f);
-            Assert.InRange(manager.GetLoSHorizontalLeft(), 500f, 540f);
-            Assert.InRange(manager.GetLoSVerticalTop(), 520f, 545f);
+            Assert.InRange(limits[0], 500f, 540f);
+            Assert.InRange(limits[1], 500f, 540f);
+            Assert.InRange(limits[2], 520f, 545f);
 
             Assert.Contains("RWSRepetitions: 1", shows[3]);
             Assert.Matches(@"Chart GraphicRWS \[Mediolateral axis\]: Low=\d+\.\d Medium=\d+\.\d Fast=\d+\.\d", output);

@@ -40,8 +40,10 @@ namespace Tests
             Assert.Equal(0f, manager.GetRombergValoration(5).repetitions);
             Assert.Equal("", manager.IsRombergFinished());
 
-            manager.SetLoSValues(new float[8], new float[8], new float[8], new float[8]);
-            manager.SetRWSValues(new float[6]);
+            float[] ones = { 1f, 1f, 1f, 1f, 1f, 1f, 1f, 1f };
+            manager.SetLoSValues(ones, ones, ones, ones);
+            manager.SetRWSValues(new[] { 1f, 1f, 1f, 1f, 1f, 1f });
+            manager.setRombergVarAux(2, 5f, 4f, 1f, new Vector2(1f, 1f));
             Assert.Equal("", manager.IsLoSFinished());
             Assert.Equal("", manager.IsRWSFinished());
 
@@ -54,6 +56,10 @@ namespace Tests
             manager.ClosePosturographyValoration();
             Assert.Equal(0f, manager.GetRombergValoration(2).repetitions);
             Assert.Empty(manager.listVector);
+            // The next patient starts with nothing finished and no results of this one.
+            Assert.NotEqual("", manager.IsLoSFinished());
+            Assert.NotEqual("", manager.IsRWSFinished());
+            Assert.Equal((0f, 0f, 0f, 0f), (manager.GetLoSValoration().maxDistanceArray[0], manager.GetRWSValoration().directionControlArray[0], manager.GetLoSHorizontalRight(), manager.resultMaxExcursionAnteposteriorAux));
             Engine.Reset();
         }
 

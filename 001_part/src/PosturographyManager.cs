@@ -369,9 +369,19 @@ public class PosturographyManager : MonoBehaviour
 
         numberLos = 0;
         listOldLos = new float[24];
+        LoSFinished = false;
+        ClearLoSValues();
+        LoSVerticalTop = 0f;
+        LoSVerticalBottom = 0f;
+        LoSHorizontalLeft = 0f;
+        LoSHorizontalRight = 0f;
 
         numberRws = 0;
         listOldRws = new float[6];
+        RWSFinished = false;
+        ClearRWSSValues();
+
+        clearRombergVarAux();
 
         // The lists are cleared in place, which also empties the lists the caller passed to
         // setListVector. Both must have been set before a reset.
