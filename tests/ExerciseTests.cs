@@ -28,6 +28,10 @@ namespace Tests
         {
             Play.AddPatients("Ana Garcia");
             Circle();
+            // The start button reloads the stage's scene with no version parameter: the first variant, eyes open.
+            Assert.Contains("TutorialNotifications: Stand upright with your eyes open.", Play.Run(Play.Begin + "click ButtonStart; wait 1; "
+                + "click buttonAbiertos; wait 60; click ButtonRejectRomberg; click startTestButton; wait 5; show", 10f));
+            Play.AddPatients("Ana Garcia");
             string output = Play.Run(Play.Begin + "click ButtonStart; wait 1; "
                 + "click buttonAbiertos; wait 60; show; click ButtonAcceptRomberg; click continueButton; show; click ButtonWarningBack; "
                 + "click buttonCerrados; wait 60; show; click ButtonRejectRomberg; "

@@ -269,11 +269,12 @@ public class PosturographyRWS : MonoBehaviour
 
             case ExerciseStatus.RunningSideToSide:
                 // The Closing check cannot fail inside this case, so a board fault always moves
-                // the state to Error. The rest of this frame still runs.
+                // the state to Error and ends this frame.
                 if (!isWWBOk() && currentState != ExerciseStatus.Closing)
                 {
                     ShowNotification(errorText);
                     currentState = ExerciseStatus.Error;
+                    break;
                 }
 
                 // Logs a sample only when the CoP value changes, so repeated readings from the
@@ -400,6 +401,7 @@ public class PosturographyRWS : MonoBehaviour
                 {
                     ShowNotification(errorText);
                     currentState = ExerciseStatus.Error;
+                    break;
                 }
 
                 if (vectorAux != wbbManager.getCoP())
@@ -464,6 +466,7 @@ public class PosturographyRWS : MonoBehaviour
                 {
                     ShowNotification(errorText);
                     currentState = ExerciseStatus.Error;
+                    break;
                 }
 
                 if (vectorAux != wbbManager.getCoP())

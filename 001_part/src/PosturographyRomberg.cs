@@ -197,6 +197,7 @@ public class PosturographyRomberg : MonoBehaviour
                     ShowNotification(errorText);
                     Exercise.SetActive(false);
                     currentState = ExerciseStatus.Error;
+                    break;
                 }
 
                 //Countdown and show exercise duration
@@ -327,10 +328,8 @@ public class PosturographyRomberg : MonoBehaviour
     {
         try
         {
-            // Keeps the default of 1 when the parameter is missing or not numeric. TryParse writes
-            // 0 on failure, but the default is only kept in the success case; when parsing fails,
-            // version is left at 0, which then counts as eyes closed below.
-            if (Int32.TryParse(ScenesLoader.getParam("version"), out version))
+            // Keeps the default of 1 when the parameter is missing or not numeric.
+            if (Int32.TryParse(ScenesLoader.getParam("version"), out _))
             {
                 version = int.Parse(ScenesLoader.getParam("version"));
             }
