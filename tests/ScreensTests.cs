@@ -44,7 +44,7 @@ namespace Tests
             string output = Play.Run(Play.Begin + "show; "
                 + "click ToggleSelectAll; click ToggleSelectAll; click ButtonStart; show; click ButtonAcceptDialog; "
                 + "click ToggleRWS; show; click ToggleLoS; show; click ToggleRawData; show; "
-                + "click ButtonHelpRWS; click ToggleLoS; click ButtonStart; wait 1; show");
+                + "click ButtonHelpRWS; click ToggleLoS; click ButtonStart; click ButtonStart; wait 1; show");
             string[] shows = Play.Shows(output);
             Assert.Contains("ToggleRomberg: on\nToggleLoS: on\nToggleRWS: on", shows[0]);
             Assert.Contains("TextDialog: Select one valoration", shows[1]);
@@ -52,6 +52,7 @@ namespace Tests
             Assert.Contains("ToggleLoS: off\nToggleRWS: off", shows[3]);
             Assert.Contains("TextRawData: Raw data files will be stored in: C:/NRHB/Downloads/Posturography/wiiData", shows[4]);
             Assert.True(staticDataScript.saveXandY);
+            Assert.Contains("ButtonStart is not interactable", output);
             Assert.Contains("TextLoS: Limits of stability", shows[5]);
             Assert.Contains("Pantalla actual: PosturographyLoS", output);
             Assert.Equal(new[] { "PosturographyLoS", "S3estadisticasUsuario" }, staticDataScript.gameScenes);

@@ -192,6 +192,8 @@ public class empezarJuego : MonoBehaviour
             staticDataScript.currentGameScene = gameStageList[0];
             staticDataScript.gameScenes = gameStageList;
             scene = "S4controladorValoracion";
+            // A second press before the scene changes would queue the tests and the session again.
+            startTest.interactable = false;
             
             // Invoke looks the method up by name, so renaming Load stops the scene change. The
             // 0.30 s delay lets the current frame finish first.
