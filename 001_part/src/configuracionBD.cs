@@ -49,6 +49,7 @@ public class configuracionBD : MonoBehaviour
             Debug.Log("patologia: " + reader[4].ToString());
             Debug.Log("observaciones: " + reader[5].ToString());
         }
+        reader.Close();
 
         //CERRAR CONECCION
 
@@ -84,13 +85,15 @@ public class configuracionBD : MonoBehaviour
         IDataReader reader;
 
         dbcmd = dbconn.CreateCommand();
-        string sqlQuery = "INSERT INTO usuarios(nombre,sexo,fecha_nacimiento,patologia,observaciones) Values($nombre,$sexo,00/00/0000,$patologia,$observaciones)";
+        string sqlQuery = "INSERT INTO usuarios(nombre,sexo,fecha_nacimiento,patologia,observaciones) Values($nombre,$sexo,$fecha_nacimiento,$patologia,$observaciones)";
         dbcmd.CommandText = sqlQuery;
         addParameter(dbcmd, "nombre", nombre);
         addParameter(dbcmd, "sexo", sexo);
+        addParameter(dbcmd, "fecha_nacimiento", fecha_nacimiento);
         addParameter(dbcmd, "patologia", patologia);
         addParameter(dbcmd, "observaciones", observaciones);
         reader = dbcmd.ExecuteReader();
+        reader.Close();
 
         //CERRAR CONECCION
 
