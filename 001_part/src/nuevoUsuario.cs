@@ -275,6 +275,20 @@ public class nuevoUsuario : MonoBehaviour
             imgAlertFecha.enabled = true;
         }
 
+        // Height and weight are stored as whole numbers; an empty field is stored as 0.
+        int numero;
+        if (altura != "" && !int.TryParse(altura, out numero))
+        {
+            badValue = false;
+            imgAlertAltura.enabled = true;
+        }
+
+        if (peso != "" && !int.TryParse(peso, out numero))
+        {
+            badValue = false;
+            imgAlertPeso.enabled = true;
+        }
+
         if (nombreUsuario.Equals("") || nombreUsuario.Equals(" ") || nombreUsuario == null)
         {
             badValue = false;
@@ -338,8 +352,8 @@ public class nuevoUsuario : MonoBehaviour
             altura = campoAltura.GetComponent<TMP_InputField>().text;
             peso = campoPeso.GetComponent<TMP_InputField>().text;
 
-            // An empty height or weight is stored as 0. Any other non-integer text makes
-            // Convert.ToInt32 throw a FormatException.
+            // An empty height or weight is stored as 0; validateValues has refused any other
+            // non-integer text.
             if (altura == "")
             {
                 altura = "0";
