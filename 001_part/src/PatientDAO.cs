@@ -177,16 +177,17 @@ public class PatientDAO {
         newPar.Value = id;
         dbCmd.Parameters.Add(newPar);
 
-        IDataReader reader = dbCmd.ExecuteReader();
+        using (IDataReader reader = dbCmd.ExecuteReader()) {
 
-        // Returns null when no patient has this id; unlike AgeRangeDAO, the connection stays open.
-        if (!reader.Read()) {
-            return null;
+            // Returns null when no patient has this id; the connection stays open.
+            if (!reader.Read()) {
+                return null;
+            }
+
+            // Reads by column position, so the Patient table must keep the order id, name, birthdate,
+            // gender, pathology, height, weight, description, with active found by name.
+            return new Patient(id, reader[1].ToString(), reader[2].ToString(), reader.GetInt32(3), reader[4].ToString(), reader.GetInt32(5), reader.GetInt32(6), reader[7].ToString(), reader.GetBoolean(reader.GetOrdinal("active")));
         }
-
-        // Reads by column position, so the Patient table must keep the order id, name, birthdate,
-        // gender, pathology, height, weight, description, with active found by name.
-        return new Patient(id, reader[1].ToString(), reader[2].ToString(), reader.GetInt32(3), reader[4].ToString(), reader.GetInt32(5), reader.GetInt32(6), reader[7].ToString(), reader.GetBoolean(reader.GetOrdinal("active")));
     
     }
 
@@ -215,6 +216,7 @@ public class PatientDAO {
             listResults.Add(patient);
 
         }
+        reader.Close();
 
         return listResults;
     }
@@ -253,6 +255,7 @@ public class PatientDAO {
             listResults.Add(patient);
 
         }
+        reader.Close();
 
         return listResults;
     }
@@ -287,6 +290,7 @@ public class PatientDAO {
             listResults.Add(patient);
 
         }
+        reader.Close();
 
         return listResults;
     }
@@ -338,6 +342,7 @@ public class PatientDAO {
             listResults.Add(patient);
        
         }
+        reader.Close();
 
         return listResults;
     }

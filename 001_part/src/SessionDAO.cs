@@ -48,6 +48,7 @@ public class SessionDAO {
 
 
         dbInsert.ExecuteNonQuery();
+        dbInsert.Dispose();
 
 
     }
@@ -77,6 +78,7 @@ public class SessionDAO {
         dbupdate.Parameters.Add(newPar);
 
         dbupdate.ExecuteNonQuery();
+        dbupdate.Dispose();
     }
 
     public void updateSession(int exercise, int idSession, int idPatient) {
@@ -106,5 +108,6 @@ public class SessionDAO {
         dbupdate.Parameters.Add(newPar);
 
         dbupdate.ExecuteNonQuery();
+        dbupdate.Dispose();
     }
 }

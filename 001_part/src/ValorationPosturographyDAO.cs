@@ -126,6 +126,7 @@ public class ValorationPosturographyDAO
 			list.Add(valoration);
 
 		}
+		reader.Close();
 
 		return list;
 
@@ -150,6 +151,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxAnteposList.Add(reader.GetFloat (10));
 		}
+		reader.Close();
 			
 		return maxAnteposList;
 	}
@@ -166,6 +168,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxAnteposList.Add(reader.GetFloat (11));
 		}
+		reader.Close();
 
 		return maxAnteposList;
 	}
@@ -181,6 +184,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxAnteposList.Add(reader.GetFloat (12));
 		}
+		reader.Close();
 
 		return maxAnteposList;
 	}
@@ -196,6 +200,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxAnteposList.Add(reader.GetFloat (13));
 		}
+		reader.Close();
 
 		return maxAnteposList;
 	}
@@ -214,6 +219,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxMedioList.Add(reader.GetFloat (14));
 		}
+		reader.Close();
 
 		return maxMedioList;
 	}
@@ -230,6 +236,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxMedioList.Add(reader.GetFloat (15));
 		}
+		reader.Close();
 
 		return maxMedioList;
 	}
@@ -245,6 +252,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxMedioList.Add(reader.GetFloat (16));
 		}
+		reader.Close();
 
 		return maxMedioList;
 	}
@@ -260,6 +268,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			maxMedioList.Add(reader.GetFloat (17));
 		}
+		reader.Close();
 
 		return maxMedioList;
 	}
@@ -278,6 +287,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			speedLise.Add(reader.GetFloat (18));
 		}
+		reader.Close();
 
 		return speedLise;
 	}
@@ -294,6 +304,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			speedLise.Add(reader.GetFloat (19));
 		}
+		reader.Close();
 
 		return speedLise;
 	}
@@ -310,6 +321,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			speedLise.Add(reader.GetFloat (20));
 		}
+		reader.Close();
 
 		return speedLise;
 	}
@@ -325,6 +337,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			speedLise.Add(reader.GetFloat (21));
 		}
+		reader.Close();
 
 		return speedLise;
 	}
@@ -345,6 +358,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (30));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -361,6 +375,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (31));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -377,6 +392,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (32));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -393,6 +409,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (33));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -409,6 +426,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (34));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -425,6 +443,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (35));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -441,6 +460,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (36));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -457,6 +477,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losReactionList.Add(reader.GetFloat (37));
 		}
+		reader.Close();
 
 		return losReactionList;
 	}
@@ -476,6 +497,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (38));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -492,6 +514,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (39));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -508,6 +531,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (40));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -524,6 +548,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (41));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -540,6 +565,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (42));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -556,6 +582,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (43));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -572,6 +599,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (44));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -588,6 +616,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losMaxList.Add(reader.GetFloat (45));
 		}
+		reader.Close();
 
 		return losMaxList;
 	}
@@ -607,6 +636,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (46));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -623,6 +653,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (47));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -639,6 +670,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (48));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -655,6 +687,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (49));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -670,6 +703,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (50));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -685,6 +719,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (51));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -701,6 +736,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (52));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -717,6 +753,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			losControlList.Add(reader.GetFloat (53));
 		}
+		reader.Close();
 
 		return losControlList;
 	}
@@ -737,6 +774,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsHorizontalSlow.Add(reader.GetFloat (54));
 		}
+		reader.Close();
 
 		return rwsHorizontalSlow;
 	}
@@ -753,6 +791,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsHorizontalMed.Add(reader.GetFloat (55));
 		}
+		reader.Close();
 
 		return rwsHorizontalMed;
 	}
@@ -769,6 +808,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsHorizontalFast.Add(reader.GetFloat (56));
 		}
+		reader.Close();
 
 		return rwsHorizontalFast;
 	}
@@ -785,6 +825,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsVerticalSlow.Add(reader.GetFloat (57));
 		}
+		reader.Close();
 
 		return rwsVerticalSlow;
 	}
@@ -801,6 +842,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsVerticalMed.Add(reader.GetFloat (58));
 		}
+		reader.Close();
 
 		return rwsVerticalMed;
 	}
@@ -817,6 +859,7 @@ public class ValorationPosturographyDAO
 		while (reader.Read ()) {
 			rwsVerticalFast.Add(reader.GetFloat (59));
 		}
+		reader.Close();
 
 		return rwsVerticalFast;
 	}
@@ -1222,13 +1265,14 @@ public class ValorationPosturographyDAO
 		IDbCommand dbcmd = dbcon.CreateCommand();
 		string sqlComand = "SELECT * FROM Session WHERE patientid = " + id + " ORDER BY idSession DESC";
 		dbcmd.CommandText = sqlComand;
-		IDataReader reader = dbcmd.ExecuteReader();
-		while (reader.Read()) {
-			// GetFloat throws if one of these columns is NULL.
-			if (reader.GetFloat(2) == 1f || 
-				reader.GetFloat(3) == 1f ||
-				reader.GetFloat(4) == 1f) {
-				return true;
+		using (IDataReader reader = dbcmd.ExecuteReader()) {
+			while (reader.Read()) {
+				// GetFloat throws if one of these columns is NULL.
+				if (reader.GetFloat(2) == 1f || 
+					reader.GetFloat(3) == 1f ||
+					reader.GetFloat(4) == 1f) {
+					return true;
+				}
 			}
 		}
 		return false;
@@ -1247,9 +1291,10 @@ public class ValorationPosturographyDAO
 		string sqlQuery = "SELECT comments FROM Session WHERE patientid = " + id + 
 			" AND idSession = " + session;
 		dbcmd.CommandText = sqlQuery;
-		IDataReader reader = dbcmd.ExecuteReader();
-		while (reader.Read ()) {
-			return reader.GetString (0);
+		using (IDataReader reader = dbcmd.ExecuteReader()) {
+			while (reader.Read ()) {
+				return reader.GetString (0);
+			}
 		}
 		return "";
 	}
@@ -1313,10 +1358,11 @@ public class ValorationPosturographyDAO
 		IDbCommand dbcmd = dbcon.CreateCommand();
 		string sqlComand = "SELECT idSession FROM Session WHERE patientid = " + idUser + " AND idSession = " + idSession + " AND " + strExercise + " = 1";
 		dbcmd.CommandText = sqlComand;
-		IDataReader reader = dbcmd.ExecuteReader();
-		// Returns true if any row matches. The loop never reaches a second iteration.
-		while (reader.Read ()) {
-			return true;
+		using (IDataReader reader = dbcmd.ExecuteReader()) {
+			// Returns true if any row matches. The loop never reaches a second iteration.
+			while (reader.Read ()) {
+				return true;
+			}
 		}
 		return false;
 	}

@@ -63,6 +63,8 @@ public class ValorationPosturographyReferenceDAO
 		{
 			list.Add(Convert(reader));
 		}
+		reader.Close();
+		dbCommand.Dispose();
 		
 		return list;
 	}
@@ -87,15 +89,17 @@ public class ValorationPosturographyReferenceDAO
 		dbCommand.Parameters.Add(parameter);
 		
 		try{
-			IDataReader reader = dbCommand.ExecuteReader();
-			// Only the first matching row is used. Rows share an agerange only if the seed is
-			// inserted again, and then the row with the lowest rowid comes back here.
-			if(!reader.Read())
+			using (IDataReader reader = dbCommand.ExecuteReader())
 			{
-				return null;
+				// Only the first matching row is used. Rows share an agerange only if the seed is
+				// inserted again, and then the row with the lowest rowid comes back here.
+				if(!reader.Read())
+				{
+					return null;
+				}
+				Debug.Log(reader.GetInt32(0));
+				return Convert(reader);
 			}
-			Debug.Log(reader.GetInt32(0));
-			return Convert(reader);
 		}catch (System.Exception){
 			return null;
 		}
@@ -118,22 +122,28 @@ public class ValorationPosturographyReferenceDAO
 
 		try
 		{
-			IDataReader reader = dbCommand.ExecuteReader();
-			if (!reader.Read())
+			using (IDataReader reader = dbCommand.ExecuteReader())
 			{
-				// A missing age group yields 0, the same value a failed read yields, so callers
-				// cannot tell "no reference row" apart from a genuine zero reference.
-				return 0;
+				if (!reader.Read())
+				{
+					// A missing age group yields 0, the same value a failed read yields, so callers
+					// cannot tell "no reference row" apart from a genuine zero reference.
+					return 0;
+				}
+				// index is a zero-based column position in the SELECT * row, so it follows the CREATE
+				// TABLE order: 0 is id, 1 is agerange, 2 is romberg01antepos, and 43 is rwsvertfast.
+				// Adding or reordering columns shifts every caller's index. GetFloat on the integer
+				// columns 0 or 1, or an index past 43, throws and ends up as 0.
+				return reader.GetFloat(index);
 			}
-			// index is a zero-based column position in the SELECT * row, so it follows the CREATE
-			// TABLE order: 0 is id, 1 is agerange, 2 is romberg01antepos, and 43 is rwsvertfast.
-			// Adding or reordering columns shifts every caller's index. GetFloat on the integer
-			// columns 0 or 1, or an index past 43, throws and ends up as 0.
-			return reader.GetFloat(index);
 		}
 		catch (System.Exception)
 		{
 			return 0;
+		}
+		finally
+		{
+			dbCommand.Dispose();
 		}
 	}
 	/// <summary>

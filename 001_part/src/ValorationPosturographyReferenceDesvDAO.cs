@@ -116,6 +116,8 @@ public class ValorationPosturographyReferenceDesvDAO
         {
             mlist.Add(Convert(reader));
         }
+        reader.Close();
+        dbcmd.Dispose();
         return mlist;
     }
 
@@ -138,14 +140,16 @@ public class ValorationPosturographyReferenceDesvDAO
 
         try
         {
-            IDataReader reader = dbcmd.ExecuteReader();
-            if (!reader.Read())
+            using (IDataReader reader = dbcmd.ExecuteReader())
             {
-                return null;
-            }
-            else
-            {
-                return Convert(reader);
+                if (!reader.Read())
+                {
+                    return null;
+                }
+                else
+                {
+                    return Convert(reader);
+                }
             }
         }
         catch (Exception e)
@@ -171,15 +175,17 @@ public class ValorationPosturographyReferenceDesvDAO
         dbcmd.Parameters.Add(param);
         try
         {
-            IDataReader reader = dbcmd.ExecuteReader();
-            if (!reader.Read())
+            using (IDataReader reader = dbcmd.ExecuteReader())
             {
-                return 0;
-            }
-            else
-            {
-                // Index 0 is the integer id and index 1 is agerange, so useful indexes start at 2.
-                return reader.GetFloat(index);
+                if (!reader.Read())
+                {
+                    return 0;
+                }
+                else
+                {
+                    // Index 0 is the integer id and index 1 is agerange, so useful indexes start at 2.
+                    return reader.GetFloat(index);
+                }
             }
         }
         catch (Exception e)
