@@ -178,7 +178,7 @@ public class controladorValoracion : MonoBehaviour
                 panelRwsNew.SetActive(true);
             }
             // Stored RWS sums are shown as averages without adding the current trial.
-            if (posturographyManager.listOldRws[0] > 0 || posturographyManager.listOldRws[1] > 0 || posturographyManager.listOldRws[1] > 0)
+            if (posturographyManager.listOldRws[0] > 0 || posturographyManager.listOldRws[1] > 0 || posturographyManager.listOldRws[2] > 0)
             {
                 chargeOldRws(0);
             }
@@ -873,7 +873,7 @@ public class controladorValoracion : MonoBehaviour
         LoS315MaxDistance.text = Los.maxDistanceArray[7].ToString("0.0");
         LoS315Direction.text = (Los.directionTimeArray[7] * 100).ToString("0") + " %";
 
-        if (posturographyManager.listOldLos[0] > 0 || posturographyManager.listOldLos[0] > 0 || posturographyManager.listOldLos[0] > 0)
+        if (posturographyManager.listOldLos[0] > 0 || posturographyManager.listOldLos[1] > 0 || posturographyManager.listOldLos[2] > 0)
         {
             if (staticDataScript.currentGameScene == "PosturographyLoS")
             {
@@ -892,7 +892,7 @@ public class controladorValoracion : MonoBehaviour
         RWSVerticalDirectionalControlMedium.text = (Rws.directionControlArray[4] * 100).ToString("0") + " %";
         RWSVerticalDirectionalControlFast.text = (Rws.directionControlArray[5] * 100).ToString("0") + " %";
 
-        if (posturographyManager.listOldRws[0] > 0 || posturographyManager.listOldRws[1] > 0)
+        if (posturographyManager.listOldRws[0] > 0 || posturographyManager.listOldRws[1] > 0 || posturographyManager.listOldRws[2] > 0)
         {
             if (staticDataScript.currentGameScene == "PosturographyRWS")
             {
