@@ -68,7 +68,7 @@ public class WBBManager : MonoBehaviour
     {
         try
         {
-            if (p != null)
+            if (p != null && !p.HasExited)
             {
                 p.Kill();
                 p.WaitForExit();
@@ -86,7 +86,7 @@ public class WBBManager : MonoBehaviour
     {
         try
         {
-            if (p != null)
+            if (p != null && !p.HasExited)
             {
                 p.Kill();
                 p.WaitForExit();
@@ -100,7 +100,7 @@ public class WBBManager : MonoBehaviour
     {
         try
         {
-            if (p != null)
+            if (p != null && !p.HasExited)
             {
                 p.Kill();
                 p.WaitForExit();
@@ -114,7 +114,7 @@ public class WBBManager : MonoBehaviour
     {
         try
         {
-            if (p != null)
+            if (p != null && !p.HasExited)
             {
                 p.Kill();
                 p.WaitForExit();
@@ -239,7 +239,7 @@ public class WBBManager : MonoBehaviour
     public void closeWii()
     {
         UnityEngine.Debug.Log(p);
-        if(p != null)
+        if(p != null && !p.HasExited)
         {
             p.Kill();
             p.WaitForExit();
