@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
 
