@@ -1049,43 +1049,39 @@ public class ValorationPosturographyDAO
 
 	}
 
-	/// <summary>
-	/// The parameter is named romberg03Register, but its values are written to the romberg04
-	/// columns.
-	/// </summary>
-	public void addRomberg04Register(int id, RombergValoration romberg03Register){
+	public void addRomberg04Register(int id, RombergValoration romberg04Register){
 		IDbCommand dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = "UPDATE ValorationPosturography " + "SET romberg04reps = $reps, romberg04antepos = $antepos, romberg04medio = $mediopos, romberg04speed = $speed, romberg04copx = $copx, romberg04copy = $copy "
 			+ "WHERE id = $id";
 		IDbDataParameter param = dbcmd.CreateParameter();
 		param.DbType = DbType.String;
 		param.ParameterName = "reps";
-		param.Value = romberg03Register.repetitions;
+		param.Value = romberg04Register.repetitions;
 		dbcmd.Parameters.Add(param);
 		IDbDataParameter paramAntepos = dbcmd.CreateParameter();
 		paramAntepos.DbType = DbType.Double;
 		paramAntepos.ParameterName = "antepos";
-		paramAntepos.Value =  romberg03Register.rombergAnteposterior;
+		paramAntepos.Value =  romberg04Register.rombergAnteposterior;
 		dbcmd.Parameters.Add(paramAntepos);
 		IDbDataParameter paramMediopos = dbcmd.CreateParameter();
 		paramMediopos.DbType = DbType.Double;
 		paramMediopos.ParameterName = "mediopos";
-		paramMediopos.Value =  romberg03Register.rombergMediolateral;
+		paramMediopos.Value =  romberg04Register.rombergMediolateral;
 		dbcmd.Parameters.Add(paramMediopos);
 		IDbDataParameter paramSpeed = dbcmd.CreateParameter();
 		paramSpeed.DbType = DbType.Double;
 		paramSpeed.ParameterName = "speed";
-		paramSpeed.Value =  romberg03Register.rombergVelmedia;
+		paramSpeed.Value =  romberg04Register.rombergVelmedia;
 		dbcmd.Parameters.Add(paramSpeed);
 		IDbDataParameter paramCopx = dbcmd.CreateParameter();
 		paramCopx.DbType = DbType.Double;
 		paramCopx.ParameterName = "copx";
-		paramCopx.Value =  romberg03Register.rombergPosMedia.x;
+		paramCopx.Value =  romberg04Register.rombergPosMedia.x;
 		dbcmd.Parameters.Add(paramCopx);
 		IDbDataParameter paramCopy = dbcmd.CreateParameter();
 		paramCopy.DbType = DbType.Double;
 		paramCopy.ParameterName = "copy";
-		paramCopy.Value =  romberg03Register.rombergPosMedia.y;
+		paramCopy.Value =  romberg04Register.rombergPosMedia.y;
 		dbcmd.Parameters.Add(paramCopy);
 		IDbDataParameter paramId = dbcmd.CreateParameter();
 		paramId.DbType = DbType.String;
@@ -1155,44 +1151,44 @@ public class ValorationPosturographyDAO
 		dbcmd.CommandText = "UPDATE ValorationPosturography " + "SET rwslatslow = $rwslatslow, rwslatmed = $rwslatmed, rwslatfast = $rwslatfast, rwsvertslow = $rwsvertslow, rwsvertmed = $rwsvertmed, rwsvertfast = $rwsvertfast "
 			+ "WHERE id = $id";
 
-		IDbDataParameter paramRomberg01latslow = dbcmd.CreateParameter();
-		paramRomberg01latslow.DbType = DbType.Double;
-		paramRomberg01latslow.ParameterName = "rwslatslow";
+		IDbDataParameter paramRwslatslow = dbcmd.CreateParameter();
+		paramRwslatslow.DbType = DbType.Double;
+		paramRwslatslow.ParameterName = "rwslatslow";
 		// The array slots are selected by the RWSs enum values, so the order of that enum decides
 		// which measurement lands in which column. The value gets the same ×100, "0" formatting as
 		// the LoS control values, for example 0.5 is stored as "50".
-		paramRomberg01latslow.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalslow] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01latslow);
+		paramRwslatslow.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalslow] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwslatslow);
 
-		IDbDataParameter paramRomberg01latmed = dbcmd.CreateParameter();
-		paramRomberg01latmed.DbType = DbType.Double;
-		paramRomberg01latmed.ParameterName = "rwslatmed";
-		paramRomberg01latmed.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalmed] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01latmed);
+		IDbDataParameter paramRwslatmed = dbcmd.CreateParameter();
+		paramRwslatmed.DbType = DbType.Double;
+		paramRwslatmed.ParameterName = "rwslatmed";
+		paramRwslatmed.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalmed] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwslatmed);
 
-		IDbDataParameter paramRomberg01latfast = dbcmd.CreateParameter();
-		paramRomberg01latfast.DbType = DbType.Double;
-		paramRomberg01latfast.ParameterName = "rwslatfast";
-		paramRomberg01latfast.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalfast] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01latfast);
+		IDbDataParameter paramRwslatfast = dbcmd.CreateParameter();
+		paramRwslatfast.DbType = DbType.Double;
+		paramRwslatfast.ParameterName = "rwslatfast";
+		paramRwslatfast.Value =  (RWSRegister.directionControlArray[(int) RWSs.horizontalfast] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwslatfast);
 
-		IDbDataParameter paramRomberg01vertslow = dbcmd.CreateParameter();
-		paramRomberg01vertslow.DbType = DbType.Double;
-		paramRomberg01vertslow.ParameterName = "rwsvertslow";
-		paramRomberg01vertslow.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalslow] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01vertslow);
+		IDbDataParameter paramRwsvertslow = dbcmd.CreateParameter();
+		paramRwsvertslow.DbType = DbType.Double;
+		paramRwsvertslow.ParameterName = "rwsvertslow";
+		paramRwsvertslow.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalslow] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwsvertslow);
 
-		IDbDataParameter paramRomberg01vertmed = dbcmd.CreateParameter();
-		paramRomberg01vertmed.DbType = DbType.Double;
-		paramRomberg01vertmed.ParameterName = "rwsvertmed";
-		paramRomberg01vertmed.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalmed] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01vertmed);
+		IDbDataParameter paramRwsvertmed = dbcmd.CreateParameter();
+		paramRwsvertmed.DbType = DbType.Double;
+		paramRwsvertmed.ParameterName = "rwsvertmed";
+		paramRwsvertmed.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalmed] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwsvertmed);
 
-		IDbDataParameter paramRomberg01fast = dbcmd.CreateParameter();
-		paramRomberg01fast.DbType = DbType.Double;
-		paramRomberg01fast.ParameterName = "rwsvertfast";
-		paramRomberg01fast.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalfast] * 100).ToString("0");
-		dbcmd.Parameters.Add(paramRomberg01fast);
+		IDbDataParameter paramRwsvertfast = dbcmd.CreateParameter();
+		paramRwsvertfast.DbType = DbType.Double;
+		paramRwsvertfast.ParameterName = "rwsvertfast";
+		paramRwsvertfast.Value =  (RWSRegister.directionControlArray[(int) RWSs.verticalfast] * 100).ToString("0");
+		dbcmd.Parameters.Add(paramRwsvertfast);
 
 		IDbDataParameter paramId = dbcmd.CreateParameter();
 		paramId.DbType = DbType.String;
