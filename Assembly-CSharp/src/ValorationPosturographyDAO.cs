@@ -902,11 +902,8 @@ public class ValorationPosturographyDAO
         paramNotes.Value = notes;
         dbcmd.Parameters.Add(paramNotes);
 
-        // An INSERT returns no rows, so this scalar is normally null or DBNull, and resId ends up
-        // as 0. Convert.ToInt32(null) returns 0 rather than throwing.
-        object resultado = dbcmd.ExecuteScalar();
-        resultado = (resultado == DBNull.Value) ? null : resultado;
-        int resId = Convert.ToInt32(resultado);
+        // An INSERT returns no rows, so the new row's id is read by the next query.
+        dbcmd.ExecuteScalar();
 
         IDbCommand UIDComand = dbcon.CreateCommand();
         // last_insert_rowid is tracked per connection, so this gives the id just inserted only
