@@ -30,7 +30,7 @@ public class controladorValoracion : MonoBehaviour
     #region Valorations Table
 
     [Header("Valorations Table")]
-    [SerializeField] private UnityEngine.GameObject chartStep01;
+    [SerializeField] private GameObject chartStep01;
     #endregion
 
     #region Posturography Tables Values
@@ -120,7 +120,7 @@ public class controladorValoracion : MonoBehaviour
         Debug.Log("Pantalla actual: " + staticDataScript.currentGameScene);
         gameStageList = staticDataScript.gameScenes;
         currentPatient = staticDataScript.getPatientActive();
-        // Line 123 logs through the inspector reference; from here on, the instance found in the
+        // The log above reads the inspector reference; from here on, the instance found in the
         // scene is used instead.
         posturographyManager = FindObjectOfType<PosturographyManager>();
         ShowPanelPosturogrphy(staticDataScript.currentGameScene);
@@ -157,7 +157,6 @@ public class controladorValoracion : MonoBehaviour
                 panelLosNew.SetActive(true);
                 losResult.SetActive(true);
             }
-            posturographyManager.GetLoSValoration();
 
             // The averages panel is filled only when stored LoS sums exist.
             if (posturographyManager.listOldLos[0] > 0 || posturographyManager.listOldLos[1] > 0 || posturographyManager.listOldLos[2] > 0)
@@ -380,7 +379,7 @@ public class controladorValoracion : MonoBehaviour
 
         int actualPos;
         String currentStage = staticDataScript.currentGameScene;
-        int actueRWSlPos;
+        int actualRWSPos;
         switch (currentStage)
         {
             case "PosturographyRomberg":
@@ -435,12 +434,12 @@ public class controladorValoracion : MonoBehaviour
                 }
                 break;
             case "PosturographyRWS":
-                actueRWSlPos = gameStageList.IndexOf("PosturographyRWS");
+                actualRWSPos = gameStageList.IndexOf("PosturographyRWS");
 
                 Debug.Log("Finished RWS patient " + currentPatient.id + ": session " + actualSession);
                 ValorationPosturographyDAO.updateSession(actualSession, 2, currentPatient.id);
                 posturographyManager.ClosePosturographyValoration();
-                staticDataScript.currentGameScene = gameStageList[actueRWSlPos + 1];
+                staticDataScript.currentGameScene = gameStageList[actualRWSPos + 1];
                 scene = "S3estadisticasUsuario";
                 Invoke("Load", 0.3f);
                 break;
@@ -512,28 +511,24 @@ public class controladorValoracion : MonoBehaviour
 
     public void LoadSceneRomber01()
     {
-        int version;
         // versionRomberg is stored in the manager before loading, so the results screen knows
         // which of the four variants to label and save.
-        posturographyManager.versionRomberg = version = 1;
+        posturographyManager.versionRomberg = 1;
         posturographyManager.LoadSceneRomberg(1);
     }
     public void LoadSceneRomber02()
     {
-        int version;
-        posturographyManager.versionRomberg = version = 2;
+        posturographyManager.versionRomberg = 2;
         posturographyManager.LoadSceneRomberg(2);
     }
     public void LoadSceneRomber03()
     {
-        int version;
-        posturographyManager.versionRomberg = version = 3;
+        posturographyManager.versionRomberg = 3;
         posturographyManager.LoadSceneRomberg(3);
     }
     public void LoadSceneRomber04()
     {
-        int version;
-        posturographyManager.versionRomberg = version = 4;
+        posturographyManager.versionRomberg = 4;
         posturographyManager.LoadSceneRomberg(4);
     }
 
@@ -547,9 +542,6 @@ public class controladorValoracion : MonoBehaviour
 
     public void FinishRomberg(int tipoEjercicio, float rep, string rawData)
     {
-        int actualSession = staticDataScript.userSession;
-
-
         IDbConnection dbConnection = dbconnection.openConection();
         ValorationPosturographyDAO ValorationPosturographyDAO = new ValorationPosturographyDAO(dbConnection);
 
@@ -623,9 +615,6 @@ public class controladorValoracion : MonoBehaviour
 
     public void FinishLos(string rawData)
     {
-        int actualSession = staticDataScript.userSession;
-
-
         IDbConnection dbConnection = dbconnection.openConection();
         ValorationPosturographyDAO ValorationPosturographyDAO = new ValorationPosturographyDAO(dbConnection);
 
@@ -665,9 +654,6 @@ public class controladorValoracion : MonoBehaviour
 
     public void FinishRws(string rawData)
     {
-        int actualSession = staticDataScript.userSession;
-
-
         IDbConnection dbConnection = dbconnection.openConection();
         ValorationPosturographyDAO ValorationPosturographyDAO = new ValorationPosturographyDAO(dbConnection);
 
@@ -1276,21 +1262,21 @@ public class controladorValoracion : MonoBehaviour
 
     public void printRWSOld()
     {
-        int numeroLos = posturographyManager.numberRws;
+        int numeroRws = posturographyManager.numberRws;
         // The trial count is shown even when it is 0; the averages are only written once a trial
         // exists.
         RWSRepetitions.text = posturographyManager.numberRws.ToString();
 
-        if (numeroLos > 0)
+        if (numeroRws > 0)
         {
             // RWS sums are stored as fractions and scaled to percent only when shown. For example,
             // 0.6 and 0.8 over two trials give 1.4 / 2 * 100, shown as "70 %".
-            RWSHorizontalDirectionalControlSlowOld.text = (posturographyManager.listOldRws[0] / numeroLos * 100).ToString("0") + " %";
-            RWSHorizontalDirectionalControlMediumOld.text = (posturographyManager.listOldRws[1] / numeroLos * 100).ToString("0") + " %";
-            RWSHorizontalDirectionalControlFastOld.text = (posturographyManager.listOldRws[2] / numeroLos * 100).ToString("0") + " %";
-            RWSVerticalDirectionalControlSlowOld.text = (posturographyManager.listOldRws[3] / numeroLos * 100).ToString("0") + " %";
-            RWSVerticalDirectionalControlMediumOld.text = (posturographyManager.listOldRws[4] / numeroLos * 100).ToString("0") + " %";
-            RWSVerticalDirectionalControlFastOld.text = (posturographyManager.listOldRws[5] / numeroLos * 100).ToString("0") + " %";
+            RWSHorizontalDirectionalControlSlowOld.text = (posturographyManager.listOldRws[0] / numeroRws * 100).ToString("0") + " %";
+            RWSHorizontalDirectionalControlMediumOld.text = (posturographyManager.listOldRws[1] / numeroRws * 100).ToString("0") + " %";
+            RWSHorizontalDirectionalControlFastOld.text = (posturographyManager.listOldRws[2] / numeroRws * 100).ToString("0") + " %";
+            RWSVerticalDirectionalControlSlowOld.text = (posturographyManager.listOldRws[3] / numeroRws * 100).ToString("0") + " %";
+            RWSVerticalDirectionalControlMediumOld.text = (posturographyManager.listOldRws[4] / numeroRws * 100).ToString("0") + " %";
+            RWSVerticalDirectionalControlFastOld.text = (posturographyManager.listOldRws[5] / numeroRws * 100).ToString("0") + " %";
         }
     }
     #endregion Drawing and Setting Results RWS
