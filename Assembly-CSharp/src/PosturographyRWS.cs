@@ -320,15 +320,15 @@ public class PosturographyRWS : MonoBehaviour
                 // ACUMULATE DISTANCE
                 if (_oldDistance >= _newDistance && _oldTargetDistance > _newTargetDistance)
                 {
-                    double distanceValue = Vector2.Distance(_oldPositionPixels, _posCoPPixels);
-                    distanceToTarget += (float)distanceValue;
-                    distanceTotal += (float)distanceValue;
+                    float distanceValue = Vector2.Distance(_oldPositionPixels, _posCoPPixels);
+                    distanceToTarget += distanceValue;
+                    distanceTotal += distanceValue;
                 }
                 else
                 {
                     // On the first frame, _oldPositionPixels is zero, so this step is measured
                     // from the centre.
-                    distanceTotal += (float)Vector2.Distance(_oldPositionPixels, _posCoPPixels);
+                    distanceTotal += Vector2.Distance(_oldPositionPixels, _posCoPPixels);
                 }
 
                 // Change the direction movement
@@ -505,13 +505,13 @@ public class PosturographyRWS : MonoBehaviour
                 // ACUMULATE DISTANCE
                 if (_oldDistance >= _newDistance && _oldTargetDistance > _newTargetDistance)
                 {
-                    double distanceValue = Vector2.Distance(_oldPositionPixels, _posCoPPixels);
-                    distanceToTarget += (float)distanceValue;
-                    distanceTotal += (float)distanceValue;
+                    float distanceValue = Vector2.Distance(_oldPositionPixels, _posCoPPixels);
+                    distanceToTarget += distanceValue;
+                    distanceTotal += distanceValue;
                 }
                 else
                 {
-                    distanceTotal += (float)Vector2.Distance(_oldPositionPixels, _posCoPPixels);
+                    distanceTotal += Vector2.Distance(_oldPositionPixels, _posCoPPixels);
                 }
 
                 // Change the direction movement
@@ -597,7 +597,6 @@ public class PosturographyRWS : MonoBehaviour
                 break;
 
             case ExerciseStatus.Closing:
-                Dictionary<string, string> mensaje = new Dictionary<string, string>();
                 // Closing calls Load on every frame until the scene changes.
                 ScenesLoader.Load("S4controladorValoracion");
 

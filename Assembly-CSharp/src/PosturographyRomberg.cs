@@ -147,9 +147,7 @@ public class PosturographyRomberg : MonoBehaviour
 
     private void Update()
     {
-        ExerciseStatus status = currentState;
-
-        switch (status)
+        switch (currentState)
         {
 
             case ExerciseStatus.Initializing:
@@ -280,7 +278,7 @@ public class PosturographyRomberg : MonoBehaviour
 
                 // Finished stays active until the invoke fires, so for about 2 s each frame queues
                 // another changeToClosing and stores the results again.
-                base.Invoke("changeToClosing", 2);
+                Invoke("changeToClosing", 2);
 
                 break;
 
