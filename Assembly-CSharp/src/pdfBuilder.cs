@@ -33,13 +33,12 @@ public class pdfBuilder : MonoBehaviour {
         //Get the size of the image
         Vector2 imageSize = new Vector2(tex.width, tex.height);
 
-        var imageAspectRatio = (float) imageSize.x / imageSize.y;
+        var imageAspectRatio = imageSize.x / imageSize.y;
 
         var width = PatientPage.width - 20;
         var height = PatientPage.width / imageAspectRatio;
         
-        var scaledImgSize = new Vector2(width, (int) height);
-        return scaledImgSize;
+        return new Vector2(width, (int) height);
     }
 
     // Create pdf report
@@ -92,17 +91,17 @@ public class pdfBuilder : MonoBehaviour {
 
         if (ExerciseFinished[1])
         {
-            pdfPage RombergPage = myDoc.addPage(height, width);
-            yield return StartCoroutine(RombergPage.newAddImage("FILE://" + background, 0, 0));
-            yield return StartCoroutine(RombergPage.newAddImage("FILE://" + paths[2], xPos, yPos));
-            addTitle(RombergPage, new[] { "Límites de estabilidad", "Limits of stability" });
+            pdfPage LoSPage = myDoc.addPage(height, width);
+            yield return StartCoroutine(LoSPage.newAddImage("FILE://" + background, 0, 0));
+            yield return StartCoroutine(LoSPage.newAddImage("FILE://" + paths[2], xPos, yPos));
+            addTitle(LoSPage, new[] { "Límites de estabilidad", "Limits of stability" });
         }
         if (ExerciseFinished[2])
         {
-            pdfPage RombergPage = myDoc.addPage(height, width);
-            yield return StartCoroutine(RombergPage.newAddImage("FILE://" + background, 0, 0));
-            yield return StartCoroutine(RombergPage.newAddImage("FILE://" + paths[3], xPos, yPos));
-            addTitle(RombergPage, new[] { "Variación rítmica de la distribución del peso", "Rhythmic weight shift" });
+            pdfPage RWSPage = myDoc.addPage(height, width);
+            yield return StartCoroutine(RWSPage.newAddImage("FILE://" + background, 0, 0));
+            yield return StartCoroutine(RWSPage.newAddImage("FILE://" + paths[3], xPos, yPos));
+            addTitle(RWSPage, new[] { "Variación rítmica de la distribución del peso", "Rhythmic weight shift" });
         }
 
         myDoc.createPDF(buildpath);
