@@ -342,9 +342,9 @@ public class nuevoUsuario : MonoBehaviour
 
             anioText = ddAnyo.options[valorAnio].text;
 
-            int sexoUsuarioText = ddSexo.GetComponent<TMP_Dropdown>().value;
+            int sexo = ddSexo.GetComponent<TMP_Dropdown>().value;
 
-            sexoUsuario = ddSexo.options[sexoUsuarioText].text;
+            sexoUsuario = ddSexo.options[sexo].text;
             patologia = campoPatologia.GetComponent<TMP_InputField>().text;
 
             nombreUsuario = campoNombre.GetComponent<TMP_InputField>().text;
@@ -373,11 +373,8 @@ public class nuevoUsuario : MonoBehaviour
             // The birth date is stored as the text "dd/mm/yyyy", for example "05/03/1980".
             string fecha = formatDia + "/" + formatMes + "/" + anioText;
 
-            string nombre = nombreUsuario;
             // Sex is stored as the dropdown index, not its label.
-            int sexo = sexoUsuarioText;
-            
-            paciente = new Patient(nombre, fecha, sexo, patologia, alturaInt, pesoInt, observaciones, activo);
+            paciente = new Patient(nombreUsuario, fecha, sexo, patologia, alturaInt, pesoInt, observaciones, activo);
 
             dbconn = dbconnection.openConection();
             PatientDAO pacienteDB = new PatientDAO(dbconn);
