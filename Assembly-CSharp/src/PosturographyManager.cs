@@ -416,8 +416,8 @@ public class PosturographyManager : MonoBehaviour
 
     public void clearRombergVarAux()
     {
-        resultMaxExcursionAnteposteriorAux = 0f; ;
-        resultMaxExcursionMediolateralAux = 0f; ;
+        resultMaxExcursionAnteposteriorAux = 0f;
+        resultMaxExcursionMediolateralAux = 0f;
         speedAux = 0f;
         CoPPercentageAux = new Vector2(0, 0);
         // Variants are numbered from 1, so the default is the first variant.

@@ -41,7 +41,7 @@ public class SessionDAO {
         newPar.ParameterName = "date";
         // The date is local time saved as dd/MM/yyyy HH:mm text, so sorting on it as a string does
         // not give chronological order.
-        newPar.Value = (DateTime.Now).ToString("dd/MM/yyyy HH:mm");
+        newPar.Value = DateTime.Now.ToString("dd/MM/yyyy HH:mm");
         dbInsert.Parameters.Add(newPar);
 
 

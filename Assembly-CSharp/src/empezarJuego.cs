@@ -281,7 +281,7 @@ public class empezarJuego : MonoBehaviour
                 break;
             case 1:
                 texts[9].text = ayuda[11];
-                texts[10].text = ayuda[12]; ;
+                texts[10].text = ayuda[12];
                 break;
             case 2:
                 texts[9].text = ayuda[13];
