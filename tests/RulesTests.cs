@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The rules the jobs rest on: scene parameters, the assessment's averages and finished checks, the arrows.</summary>
+    /// <summary>The rules the screens and exercises rest on: scene parameters, the assessment's averages and finished checks, the arrows.</summary>
     public class RulesTests
     {
         [Fact]
